@@ -1,0 +1,6 @@
+namespace Facebook.Unity {
+  /// <summary>
+  /// T must implement IResult, so every callback can read Error and Cancelled.
+  /// </summary>
+  public delegate void FacebookDelegate<T>(T result) where T : IResult;
+}
