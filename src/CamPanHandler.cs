@@ -85,7 +85,7 @@ public class CamPanHandler : MonoBehaviour {
         camYExtent = cam.orthographicSize;
         camXExtent = camYExtent * cam.aspect;
 
-        minX = camXExtent / 2;
+        minX = camXExtent - mapWidth;
         maxX = mapWidth - camXExtent;
         minY = camYExtent - mapHeight;
         maxY = mapHeight - camYExtent;

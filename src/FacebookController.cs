@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class FacebookController : MonoBehaviour
 {
-    public HomeScreenSceneManager homeScreenManager;                        //home screen scene manager
+    public MainMenuSceneManager homeScreenManager;                          //home screen scene manager
     public static FacebookController facebookController;                    //singleton instance
     public GameObject loggedInImage;                                        //logged in icon
     private string userToken;                                               //user access token

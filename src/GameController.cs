@@ -62,6 +62,7 @@ public class GameController : MonoBehaviour {
         gameIsOver = false;
         levelIsComplete = false;
         score = 0;
+        UpdateGoalsText();          //show the 3 goal texts of the level
 
         //show the manual hero control buttons if swipe control option is off
         if (!GameFlowController.gameFlowController.heroMovementSwipe)

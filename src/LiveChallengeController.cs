@@ -14,6 +14,7 @@ public class LiveChallengeController : MonoBehaviour
 {
 
     public int challengeIndex;
+    public string challengesUrl = "https://challenges.example/get.php?action=getChallenges";
     public Button playButton;
     public Text challengeText;
     public Image challengeImage;
@@ -29,7 +30,7 @@ public class LiveChallengeController : MonoBehaviour
         // Basic auth: "Basic " plus the Base64 of "username:password" encoded as ISO-8859-1. The
         // image request builds the same header.
         headers.Add("Authorization", "Basic " + Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(username + ":" + password)));
-        string url = "https://challenges.example/get.php?action=getChallenges";
+        string url = challengesUrl;
         WWW www = new WWW(url, null, headers);
 
         yield return www;
@@ -115,4 +116,11 @@ public class ParsedJsonLogin
 {
     public string success;
     public string fbUrl;
+}
+
+[Serializable]
+public class ParsedJson
+{
+    public string description;
+    public string imageUrl;
 }

@@ -1,8 +1,11 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.SceneManagement;
+using LitJson;
 
 /// <summary>
 /// Menu scene: syncs the sound toggles, shows points and booster counts, and sends every scene
@@ -23,6 +26,8 @@ public class MainMenuSceneManager : MonoBehaviour
     public Toggle sfxToggle;
 
     public int[] challengeLevels;
+
+    public string loginUrl = "https://challenges.example/get.php?action=login";
 
     private bool musicOn = true;
     private bool sfxOn = true;
@@ -61,9 +66,9 @@ public class MainMenuSceneManager : MonoBehaviour
         // normal speed.
         Time.timeScale = 1;
 
-        // The controller's flag is checked first. The saved string only matters when that flag is
-        // false, and then the else branch always runs.
-        if (SoundController.soundController.MusicOn || PlayerPrefs.GetString("MusicOn").Equals("true"))
+        // A saved "false" wins and switches off. Otherwise the controller's flag or a saved "true"
+        // switches on; every case that fails the first test meets the else-if.
+        if ((SoundController.soundController.MusicOn || PlayerPrefs.GetString("MusicOn").Equals("true")) && !PlayerPrefs.GetString("MusicOn").Equals("false"))
         {
             musicOn = true;
             musicToggle.isOn = true;
@@ -73,7 +78,7 @@ public class MainMenuSceneManager : MonoBehaviour
             musicOn = false;
             musicToggle.isOn = false;
         }
-        if (SoundController.soundController.SfxOn || PlayerPrefs.GetString("SfxOn").Equals("true"))
+        if ((SoundController.soundController.SfxOn || PlayerPrefs.GetString("SfxOn").Equals("true")) && !PlayerPrefs.GetString("SfxOn").Equals("false"))
         {
             sfxOn = true;
             sfxToggle.isOn = true;
@@ -150,6 +155,40 @@ public class MainMenuSceneManager : MonoBehaviour
     {
         sfxOn = val;
         SoundController.soundController.PlayPauseSFX(sfxOn);
+    }
+
+    //sign up/ sign in the user to the server with the facebook token
+    public void InitiateLogin(string token)
+    {
+        StartCoroutine(Login_Coroutine(token));
+    }
+
+    /// <summary>
+    /// The token is kept in FacebookController only when the server answers success "true".
+    /// </summary>
+    IEnumerator Login_Coroutine(string token)
+    {
+        string username = "YOUR_USERNAME";
+        string password = "YOUR_PASSWORD";
+
+        Dictionary<string, string> headers = new Dictionary<string, string>();
+        headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(username + ":" + password)));
+        WWW www = new WWW(loginUrl + "&token=" + token, null, headers);
+
+        yield return www;
+        if (www.error == null)
+        {
+            ParsedJsonLogin parsedJsonLogin = JsonMapper.ToObject<ParsedJsonLogin>(www.text);
+
+            if (parsedJsonLogin.success == "true")
+            {
+                FacebookController.facebookController.SetUserToken(token);
+            }
+        }
+        else
+        {
+            Debug.Log("ERROR: " + www.error);
+        }
     }
 
 

@@ -210,7 +210,7 @@ public class SceneController : MonoBehaviour
 		ChallengeDataController.challengeDataController.ResetData();
 
 		fadingController.FadeOut ("Challenge Level " + 
-		ChallengeDataController.challengeDataController.challengeLevels[Random.Range (0, ChallengeDataController.challengeDataController.challengeLevels.Length - 1)]);
+		ChallengeDataController.challengeDataController.challengeLevels[Random.Range (0, ChallengeDataController.challengeDataController.challengeLevels.Length)]);
 	}
 
 	public void ResumeGame ()

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SplashTests : SceneTest
+{
+    [Fact]
+    public void SplashWaitsFadesAndLoadsTheHomeScreen()
+    {
+        FadingController fade = null;
+        Engine.RegisterScene("Splash Screen", () =>
+        {
+            fade = Make("Fade", null, typeof(Image)).AddComponent<FadingController>();
+            var splash = Make("Splash").AddComponent<SplashScreenController>();
+            splash.fadingController = fade;
+        });
+        Engine.RegisterScene("Home Screen", () => Make("Home"));
+        Engine.Start("Splash Screen");
+
+        Engine.Step(50);
+        Assert.Equal("Splash Screen", SceneManager.GetActiveScene().name);
+        Assert.False(fade.gameObject.activeSelf);       // faded in, then hidden
+
+        StepUntil(() => SceneManager.GetActiveScene().name == "Home Screen", 120);
+        Assert.NotNull(GameObject.Find("Home"));
+        Assert.Null(GameObject.Find("Splash"));
+        Assert.Empty(Engine.Errors);
+    }
+}
