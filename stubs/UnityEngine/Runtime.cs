@@ -53,8 +53,14 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>The data folder; a host or a test may point it elsewhere.</summary>
-        public static string persistentDataPath { get; set; } = Path.Combine(Environment.CurrentDirectory, "save");
+        static string dataPath = Path.Combine(Environment.CurrentDirectory, "save");
+
+        /// <summary>The data folder, which always exists, as on a device; a host or a test may point it elsewhere.</summary>
+        public static string persistentDataPath
+        {
+            get { Directory.CreateDirectory(dataPath); return dataPath; }
+            set => dataPath = value;
+        }
     }
 
     /// <summary>Settings kept in a file in the data folder, so they last from one run to the next.</summary>
@@ -88,7 +94,6 @@ namespace UnityEngine
 
         static void Write()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
 
