@@ -86,6 +86,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool playOnAwake = true;
         public bool isPlaying;
         public readonly List<string> played = new List<string>();
 
