@@ -83,6 +83,7 @@ public class FadingController : MonoBehaviour {
     public void FadeOut(string name)
     {
         fadeOut = true;
+        fadeIn = false;                 // a fade-in still running would hold the image short of black
         sceneName = name;
         // Activated so that Update runs and the fade takes place.
         gameObject.SetActive(true);

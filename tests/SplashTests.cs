@@ -27,4 +27,19 @@ public class SplashTests : SceneTest
         Assert.Null(GameObject.Find("Splash"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void SceneChangeAskedDuringTheOpeningFadeStillLoads()
+    {
+        Engine.RegisterScene("Splash Screen", () =>
+        {
+            var splash = Make("Splash").AddComponent<SplashScreenController>();
+            splash.fadingController = Make("Fade", null, typeof(Image)).AddComponent<FadingController>();
+            splash.waitTime = 0.05f;                                // fades out while still fading in
+        });
+        Engine.RegisterScene("Home Screen", () => Make("Home"));
+        Engine.Start("Splash Screen");
+
+        StepUntil(() => SceneManager.GetActiveScene().name == "Home Screen", 120);
+    }
 }
