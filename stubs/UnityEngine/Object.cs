@@ -97,6 +97,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool keepOnLoad;
         internal bool isPrefab;
+        internal bool woken;
         internal readonly List<Component> components = new List<Component>();
 
         public Transform transform { get; private set; }
