@@ -36,10 +36,12 @@ public class BoosterDataController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each icon needs an Animator with an Exit trigger.
+    /// Each icon needs an Animator with an Exit trigger. The icons are looked up here, while the
+    /// shown ones are active, since the lookup skips inactive objects.
     /// </summary>
     public void DeactivateBoosterIcons() // Loop through all boosterIcons and exit them
     {
+        boosterIcons = GameObject.FindGameObjectsWithTag("Booster Icon");
         foreach(GameObject elem in boosterIcons)
         {
             elem.GetComponent<Animator>().SetTrigger("Exit");

@@ -62,6 +62,29 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
+    public void AShownBoosterIconExitsAtPauseAndIsGoneAfterResume()
+    {
+        GameObject icon = null;
+        Play("Level 1", _ =>
+        {
+            icon = Make("Point Icon", null, typeof(Animator), typeof(DisableObjectScript));
+            icon.tag = "Booster Icon";
+            icon.GetComponent<Animator>().AddEvent("Exit", "DisableObject", .5f);
+            icon.SetActive(false);                              // shown when a booster is spent
+        });
+        icon.SetActive(true);
+        l.scene.PauseGame();
+        Assert.Contains("Exit", icon.GetComponent<Animator>().triggers);
+        Engine.Step(60);
+        Assert.True(icon.activeSelf);                           // its exit waits in scaled time
+
+        l.scene.ResumeGame();
+        Engine.Step(60);
+        Assert.False(icon.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void PointsScoreFifteenDoubledByTheBoosterAndWinTrophiesAtGoals()
     {
         Play("Level 1", _ => Points(2, 4, 6), new[] { 15, 45, 100 });
