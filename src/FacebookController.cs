@@ -28,6 +28,8 @@ public class FacebookController : MonoBehaviour
         else if (facebookController != this)        // if there is already an instance of Data Controller
         {
             // Awake continues after Destroy, so the SDK check below also runs for a duplicate.
+            facebookController.homeScreenManager = homeScreenManager;   // the kept instance serves this scene's home screen
+            facebookController.loggedInImage = loggedInImage;
             Destroy(this.gameObject);                // make sure there is no duplicate of your object
         }
 
@@ -101,8 +103,8 @@ public class FacebookController : MonoBehaviour
             Debug.Log("Logged In: " + aToken.TokenString);
             
             
-            // homeScreenManager must be set. This object survives scene loads, so the reference is
-            // the one from the scene it was created in.
+            // homeScreenManager must be set. This object survives scene loads; a later home screen's
+            // copy hands its own manager and icon over before it goes.
             homeScreenManager.InitiateLogin(aToken.TokenString);            //sign up/ sign in user to the server with the token
 
 

@@ -79,7 +79,7 @@ public static class Scenes
         k.sound.sfxController = sfx;
         music.clip = new AudioClip("Theme");                   // plays on awake
         k.facebook = Single<FacebookController>("Facebook");
-        k.facebook.loggedInImage = Hidden("Logged In", k.facebook.transform);
+        k.facebook.loggedInImage = Hidden("Logged In", null);
     }
 
     public static HomeScene Home(string server = NoServer)

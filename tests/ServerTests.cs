@@ -104,6 +104,24 @@ public class ServerTests : SceneTest, IDisposable
     }
 
     [Fact]
+    public void LoginOnAHomeScreenShownAgainSignsInAndShowsItsIcon()
+    {
+        HomeScene h = null;
+        Engine.RegisterScene("Home Screen", () => h = Scenes.Home(url));
+        Engine.Start("Home Screen");
+        Engine.Step(20);                                    // past the fade-in
+        var first = h;
+        first.menu.GoToScene("Home Screen");                // as Play, then Back, do
+        StepUntil(() => h != first, 60);
+        Engine.Step();
+
+        FacebookController.facebookController.LoginToFacebook();
+        StepUntil(() => first.facebook.UserToken != null);
+        Assert.True(h.facebook.loggedInImage.activeInHierarchy);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void LevelsNewHighScoreIsSentAndReadBack()
     {
         LevelScene l = null;
