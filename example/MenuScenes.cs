@@ -162,7 +162,7 @@ static partial class Scenes
         lc.playButton = Btn("Play Challenge", lc.transform, m.GoToChallengeLevel);
         lc.playButton.interactable = false;
 
-        // the story: a scroll view of slides with a counter dot each
+        // the story: a scroll view whose content holds the slides, with a counter dot each
         Sprite on = Spr("dot-on"), off = Spr("dot-off");
         var story = Make("Story", c, typeof(ScrollRect), typeof(PlotSliderController)).C<PlotSliderController>();
         story.plotSlider = story.GetComponent<ScrollRect>();
@@ -171,10 +171,13 @@ static partial class Scenes
         story.sliderCounters = Make("Counters", story.transform);
         var dots = Set("Counter", story.sliderCounters.transform, 3, true);
         var view = Make("Viewport", story.transform, typeof(RectTransform));
-        ((RectTransform)view.transform).rect = new Rect(-5, -5, 10, 10);
+        var content = Make("Content", view.transform, typeof(RectTransform));
+        var scroll = story.plotSlider;
+        (scroll.viewport = (RectTransform)view.transform).rect = new Rect(-5, -5, 10, 10);
+        (scroll.content = (RectTransform)content.transform).rect = new Rect(-5, -5, 30, 10);
         for (int i = 0; i < 3; i++)
         {
-            var s = At("Slide " + (i + 1), story.transform, V(10 * i, 0), typeof(SlideController)).C<SlideController>();
+            var s = At("Slide " + (i + 1), content.transform, V(10 * i, 0), typeof(SlideController)).C<SlideController>();
             s.counterSprite = dots[i].C<Image>(); s.activeSprite = on; s.inactiveSprite = off; s.rectangle = view;
         }
         At("Stars", null, V(0, 0, 10), typeof(BackgroundMoveController)).C<BackgroundMoveController>().moveSpeed = .2f;

@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The home screen's saved settings and progress.</summary>
@@ -48,6 +50,34 @@ public class HomeTests : SceneTest
         Assert.False(PlayerPrefs.HasKey("MusicOn"));
         h.menu.GoToLevel(1);
         Assert.True(h.menu.tutorialPanel.activeSelf);       // the tutorial shows again
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ScrollingTheStoryMovesItsSlidesAndTheirCounterDotsFollow()
+    {
+        var on = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var off = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var scroll = Make("Story", null, typeof(ScrollRect)).GetComponent<ScrollRect>();
+        (scroll.viewport = (RectTransform)Make("Viewport", scroll.transform, typeof(RectTransform)).transform).rect = new Rect(-5, -5, 10, 10);
+        (scroll.content = (RectTransform)Make("Content", scroll.viewport, typeof(RectTransform)).transform).rect = new Rect(-5, -5, 30, 10);
+        var dots = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var slide = Make("Slide", scroll.content).AddComponent<SlideController>();
+            slide.transform.position = new Vector3(10 * i, 0, 0);
+            slide.counterSprite = dots[i] = Make("Counter", null, typeof(Image)).GetComponent<Image>();
+            slide.activeSprite = on; slide.inactiveSprite = off; slide.rectangle = scroll.viewport.gameObject;
+        }
+        Engine.Step(2);
+        Assert.Equal(new[] { on, off, off }, dots.Select(d => d.sprite));
+
+        scroll.horizontalNormalizedPosition = 0.5f;
+        Engine.Step(2);
+        Assert.Equal(new[] { off, on, off }, dots.Select(d => d.sprite));
+        scroll.horizontalNormalizedPosition = 1;
+        Engine.Step(2);
+        Assert.Equal(new[] { off, off, on }, dots.Select(d => d.sprite));
         Assert.Empty(Engine.Errors);
     }
 }

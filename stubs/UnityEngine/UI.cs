@@ -128,12 +128,22 @@ namespace UnityEngine.UI
 
     public class ScrollRect : Behaviour
     {
+        public RectTransform content;
+        public RectTransform viewport;
         public Vector2 normalizedPosition;
 
+        /// <summary>Moves the content across the viewport: 0 shows its left end, 1 its right end.</summary>
         public float horizontalNormalizedPosition
         {
             get => normalizedPosition.x;
-            set => normalizedPosition = new Vector2(value, normalizedPosition.y);
+            set
+            {
+                normalizedPosition = new Vector2(value, normalizedPosition.y);
+                if (content == null || viewport == null) return;
+                var p = content.position;
+                p.x = viewport.position.x + viewport.rect.x - content.rect.x - value * (content.rect.width - viewport.rect.width);
+                content.position = p;
+            }
         }
     }
 }
