@@ -33,7 +33,7 @@ public class CountSliderController : MonoBehaviour {
         
         
         // The normalized range is cut into quarters: 0.6 gives 2, 0.8 gives 3, and only exactly 1
-        // gives 4. This runs every frame, so the fields are toggled every frame too.
+        // gives 4. This runs every frame, but only fields whose state changes are toggled.
         if(value >= 0 && value < 0.25f)
         {
             playerCount = 0;
@@ -91,8 +91,8 @@ public class CountSliderController : MonoBehaviour {
         // A slider used for rounds toggles no fields.
         if (player)
         {
-            //initially, show no player input field, set all inactive
-            for (i = 0; i < playerNameFields.Length; i++)
+            //hide the player input fields beyond the count; the shown ones stay active, so typing keeps its focus
+            for (i = count; i < playerNameFields.Length; i++)
             {
 
                 playerNameFields[i].SetActive(false);

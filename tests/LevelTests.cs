@@ -4,6 +4,7 @@ using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>A level's jobs: preview, moving, scoring, its ends, monsters and power-ups.</summary>
@@ -188,6 +189,48 @@ public class LevelTests : SceneTest
         Engine.Step(50);
         Assert.Equal(1, monster.moveSpeed);
         StepUntil(() => monster.moveSpeed == 2, 20);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ThePlayerSliderShowsNameFieldsThatKeepTheirFocusAndTheTypedNamePlaysFirst()
+    {
+        Slider slider = null;
+        Engine.RegisterScene("Challenge Level 1", () =>
+        {
+            l = Scenes.Level(1, challenge: true);
+            var cc = l.game.challengeController;
+            var panel = l.scene.challengePanel.transform;
+            slider = Make("Players", panel, typeof(Slider)).GetComponent<Slider>();
+            slider.maxValue = 4;
+            slider.onValueChanged.AddListener(v => cc.ToggleInputFields((int)v));
+            var count = slider.gameObject.AddComponent<CountSliderController>();
+            count.player = true;
+            count.playerCountText = Make("Player Count", panel, typeof(Text)).GetComponent<Text>();
+            cc.inputFields = Enumerable.Range(1, 4).Select(i =>
+            {
+                var f = Make("Name " + i, panel, typeof(InputField)).GetComponent<InputField>();
+                f.placeholder = Make("Placeholder", f.transform, typeof(Text)).GetComponent<Text>();
+                ((Text)f.placeholder).text = "Player " + i;
+                f.gameObject.SetActive(false);
+                return f;
+            }).ToArray();
+            count.playerNameFields = cc.inputFields.Select(f => f.gameObject).ToArray();
+        });
+        Engine.Start("Challenge Level 1");
+        Engine.Step(20);
+        slider.value = 2;
+        Engine.Step();
+        var fields = l.game.challengeController.inputFields;
+        Assert.Equal(new[] { true, true, false, false }, fields.Select(f => f.gameObject.activeSelf));
+
+        fields[0].ActivateInputField();                     // the player taps the first name and types
+        Engine.Step(2);
+        Assert.True(fields[0].isFocused);
+        fields[0].text = "Ann";
+        l.game.challengeController.SetPlayerNames();
+        Assert.Equal("Ann", l.game.challengeController.currentPlayerText.text);
+        Assert.Equal(new[] { "Ann", "Player 2" }, ChallengeDataController.challengeDataController.PlayerNames);
         Assert.Empty(Engine.Errors);
     }
 

@@ -124,6 +124,11 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Graphic placeholder;
+
+        /// <summary>True from ActivateInputField until the field's object goes inactive, which ends the editing.</summary>
+        public bool isFocused { get; internal set; }
+
+        public void ActivateInputField() => isFocused = true;
     }
 
     public class ScrollRect : Behaviour
