@@ -40,8 +40,9 @@ public class SlideController : MonoBehaviour
 
 		if (active == false)
 		{
-			// A slide counts as active while its position lies inside the rectangle's rect.
-			if (rect.rect.Contains(transform.position))
+			// A slide counts as active while its position, taken into the rectangle's own space, lies
+			// inside the rectangle's rect.
+			if (rect.rect.Contains(rect.InverseTransformPoint(transform.position)))
 			{
 				print (name + " is active");
 				active = true;
@@ -50,7 +51,7 @@ public class SlideController : MonoBehaviour
 
 			if (active == true)
 			{
-				if (rect.rect.Contains(transform.position) == false)
+				if (rect.rect.Contains(rect.InverseTransformPoint(transform.position)) == false)
 				{
 					print (name + " is inactive");
 					active = false;

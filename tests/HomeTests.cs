@@ -65,10 +65,11 @@ public class HomeTests : SceneTest
         for (int i = 0; i < 3; i++)
         {
             var slide = Make("Slide", scroll.content).AddComponent<SlideController>();
-            slide.transform.position = new Vector3(10 * i, 0, 0);
+            slide.transform.localPosition = new Vector3(10 * i, 0, 0);
             slide.counterSprite = dots[i] = Make("Counter", null, typeof(Image)).GetComponent<Image>();
             slide.activeSprite = on; slide.inactiveSprite = off; slide.rectangle = scroll.viewport.gameObject;
         }
+        scroll.transform.position = new Vector3(540, 960, 0);  // where a screen-space canvas puts it
         Engine.Step(2);
         Assert.Equal(new[] { on, off, off }, dots.Select(d => d.sprite));
 

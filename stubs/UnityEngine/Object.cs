@@ -306,6 +306,9 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
 
+        /// <summary>A world point in this object's own space (positions here are offsets, as they are kept).</summary>
+        public Vector3 InverseTransformPoint(Vector3 point) => point - position;
+
         /// <summary>Rotation in degrees, each angle kept within 0 to 360.</summary>
         public Vector3 eulerAngles
         {
