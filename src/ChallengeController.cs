@@ -160,9 +160,9 @@ public class ChallengeController : MonoBehaviour {
     void ShowScores()
     {
         int i = 0;
-        // The lowest score starts at 99999, so only scores up to that can set loser. With >= a tie
+        // The lowest score starts above any score, so the first player sets loser. With >= a tie
         // goes to the later entry in the dictionary's enumeration order.
-        int min = 99999;
+        int min = int.MaxValue;
 
         currentPlayerText.enabled = false;          //don't show the current player's name during the scores
 

@@ -27,10 +27,10 @@ public class FacebookController : MonoBehaviour
         }
         else if (facebookController != this)        // if there is already an instance of Data Controller
         {
-            // Awake continues after Destroy, so the SDK check below also runs for a duplicate.
             facebookController.homeScreenManager = homeScreenManager;   // the kept instance serves this scene's home screen
             facebookController.loggedInImage = loggedInImage;
             Destroy(this.gameObject);                // make sure there is no duplicate of your object
+            return;                                  // the kept instance has already started the SDK
         }
 
 

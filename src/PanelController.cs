@@ -59,6 +59,6 @@ public class PanelController : MonoBehaviour {
         levelPanel.SetActive(false);
         nextButton.SetActive(false);
         panelBG.SetActive(false);
-        levelPanel.SetActive(false);
+        restartButton.SetActive(false);
     }
 }

@@ -171,7 +171,7 @@ public class SceneController : MonoBehaviour
 		nextButton.SetActive(false);
 
 		panelBG.SetActive (false);
-		levelPanel.SetActive (false);
+		restartButton.SetActive (false);
 	}
 
 	public void ToggleGameElements (bool x)
