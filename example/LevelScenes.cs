@@ -168,6 +168,7 @@ static partial class Scenes
     {
         var cc = gc.challengeController = Make("Challenge", null, typeof(ChallengeController)).C<ChallengeController>();
         cc.sceneController = sc; cc.panelBG = bg;
+        cc.imageServerUsername = "USERNAME"; cc.imageServerPassword = "PASSWORD";   // the image server's account, as the inspector sets it
         cc.currentPlayerText = Txt("Current Player", c);
         cc.challengeText = Txt("Challenge Text", c);
         cc.challengeImage = Img("Challenge Image", c);

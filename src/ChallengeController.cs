@@ -21,6 +21,8 @@ public class ChallengeController : MonoBehaviour {
     public GameObject challengeScorePanel;       //Scores/ Rankings panel of the current players
     public GameObject panelBG;                      //Game Over panel(or gameplay panel) background
     public SceneController sceneController;         //Scene controller object
+    public string imageServerUsername;              //image server account, set in the inspector rather than in the code
+    public string imageServerPassword;
 
     private int currentPlayerIndex;                 //current player index
     private string loser = string.Empty;            //player with the lowest score
@@ -275,8 +277,8 @@ public class ChallengeController : MonoBehaviour {
     IEnumerator GetImage(string url)
     {
 
-        string username = "USERNAME";
-        string password = "PASSWORD";
+        string username = imageServerUsername;
+        string password = imageServerPassword;
         Dictionary<string, string> headers = new Dictionary<string, string>();
         // HTTP Basic authorization: "name:password" encoded as ISO-8859-1 bytes, then Base64.
         headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(username + ":" + password)));
