@@ -43,8 +43,8 @@ static partial class Scenes
 
         // the hero, its button controls and the camera
         var hero = Tagged(At("Hero", null, V(0, 0), typeof(Rigidbody), typeof(BoxCollider), typeof(Animator),
-            typeof(Her_MoveController_Rotate), typeof(HeroController)), "Hero");
-        var mover = hero.C<Her_MoveController_Rotate>();
+            typeof(Hero_MoveController_Rotate), typeof(HeroController)), "Hero");
+        var mover = hero.C<Hero_MoveController_Rotate>();
         mover.moveSpeed = 5; mover.startingHeroDirection = direction.Right;
         if (n == 2)
         {

@@ -22,7 +22,7 @@ public class StartCamPreview : MonoBehaviour {
 		camMoveController = GetComponent<CamMoveController> ();
 		camMoveController.enabled = false;
 
-		hero.GetComponent<Her_MoveController_Rotate> ().enabled = false;
+		hero.GetComponent<Hero_MoveController_Rotate> ().enabled = false;
 	}
 	
 	// Update is called once per frame
@@ -42,7 +42,7 @@ public class StartCamPreview : MonoBehaviour {
 
 			// A tap skips the preview and hands control back to the hero and the camera.
 			if (Input.GetMouseButtonDown(0)) {
-				hero.GetComponent<Her_MoveController_Rotate> ().enabled = true;
+				hero.GetComponent<Hero_MoveController_Rotate> ().enabled = true;
 				camMoveController.enabled = true;
 				this.enabled = false;
 			}
@@ -54,8 +54,8 @@ public class StartCamPreview : MonoBehaviour {
 		// Passing the last waypoint does the same handover as a tap, and also calls
 		// SetLevelStarted(false).
 		if (currentWpIndex>=waypoints.Length) {
-			hero.GetComponent<Her_MoveController_Rotate> ().enabled = true;
-			hero.GetComponent<Her_MoveController_Rotate> ().SetLevelStarted(false);
+			hero.GetComponent<Hero_MoveController_Rotate> ().enabled = true;
+			hero.GetComponent<Hero_MoveController_Rotate> ().SetLevelStarted(false);
 			camMoveController.enabled = true;
 			this.enabled = false;
 		} else {

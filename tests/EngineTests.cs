@@ -60,7 +60,7 @@ public class EngineTests : SceneTest
             Scenes.Pickup<BoxCollider>(2).name = "Rock";    // untagged, overlapping from the start
             hero = Make("Hero", null, typeof(Rigidbody), typeof(Animator), typeof(BoxCollider));
             hero.tag = "Hero";
-            hero.AddComponent<Her_MoveController_Rotate>().moveSpeed = 5;
+            hero.AddComponent<Hero_MoveController_Rotate>().moveSpeed = 5;
         });
         Engine.Start("Level 1");
         Engine.Step(10);

@@ -46,7 +46,7 @@ public class LevelTests : SceneTest
             preview.hero = l.hero;
             preview.waypoint = path;
         });
-        var mover = l.hero.GetComponent<Her_MoveController_Rotate>();
+        var mover = l.hero.GetComponent<Hero_MoveController_Rotate>();
         var follow = l.cam.GetComponent<CamMoveController>();
         Engine.Step(30);
         Assert.False(mover.enabled || follow.enabled);

@@ -164,7 +164,7 @@ public static class Scenes
 
         l.hero = Make("Hero", null, typeof(Rigidbody), typeof(Animator), typeof(BoxCollider));
         l.hero.tag = "Hero";
-        l.hero.AddComponent<Her_MoveController_Rotate>().moveSpeed = 5;
+        l.hero.AddComponent<Hero_MoveController_Rotate>().moveSpeed = 5;
         l.hero.AddComponent<HeroController>();
         return l;
     }

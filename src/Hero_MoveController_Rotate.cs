@@ -4,7 +4,7 @@ using UnityEngine;
 /// Moves the hero in one of four directions every physics step. The direction comes from arrow keys
 /// or a one-finger swipe and holds until the next input.
 /// </summary>
-public class Her_MoveController_Rotate : MonoBehaviour {
+public class Hero_MoveController_Rotate : MonoBehaviour {
 
     public float moveSpeed;                     //hero move speed
     public float maxSwipeTime;                  //max swipe time      (not used this time)
