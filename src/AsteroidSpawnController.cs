@@ -30,7 +30,7 @@ public class AsteroidSpawnController : MonoBehaviour {
             {
                 // Starts at 1 to skip the spawner itself; needs at least one child slot.
                 var r = Random.Range(1, asteroidSlots.Length);
-                var asteroid = Instantiate(asteroidPrefab, asteroidSlots[r].position, Quaternion.identity) as GameObject;
+                var asteroid = Instantiate(asteroidPrefab, asteroidSlots[r].position, Quaternion.identity);
                 // Int overload, so z is 1 or 2.
                 asteroid.transform.position = new Vector3(asteroid.transform.position.x, asteroid.transform.position.y, Random.Range(1, 3));
             }

@@ -277,11 +277,9 @@ public class ChallengeController : MonoBehaviour {
     IEnumerator GetImage(string url)
     {
 
-        string username = imageServerUsername;
-        string password = imageServerPassword;
         Dictionary<string, string> headers = new Dictionary<string, string>();
         // HTTP Basic authorization: "name:password" encoded as ISO-8859-1 bytes, then Base64.
-        headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(username + ":" + password)));
+        headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(imageServerUsername + ":" + imageServerPassword)));
 
         WWW www = new WWW(url, null, headers);
 

@@ -30,8 +30,7 @@ public class LiveChallengeController : MonoBehaviour
         // Basic auth: "Basic " plus the Base64 of "username:password" encoded as ISO-8859-1. The
         // image request builds the same header.
         headers.Add("Authorization", "Basic " + Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(username + ":" + password)));
-        string url = challengesUrl;
-        WWW www = new WWW(url, null, headers);
+        WWW www = new WWW(challengesUrl, null, headers);
 
         yield return www;
         if (www.error == null)
