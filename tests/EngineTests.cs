@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The engine's jobs that the scripts rest on, seen through the scripts.</summary>
+/// <summary>The engine behaviour that the scripts rest on, seen through the scripts.</summary>
 public class EngineTests : SceneTest
 {
     [Fact]

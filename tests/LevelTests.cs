@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>A level's jobs: preview, moving, scoring, its ends, monsters and power-ups.</summary>
+/// <summary>A level's play: preview, moving, scoring, its ends, monsters and power-ups.</summary>
 public class LevelTests : SceneTest
 {
     LevelScene l;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs that talk to the game's server stand-in, started on a free loopback port.</summary>
+/// <summary>Play that talks to the game's server stand-in, started on a free loopback port.</summary>
 public class ServerTests : SceneTest, IDisposable
 {
     const string FirstChallenge = "The loser must sing a song chosen by the winner.";
